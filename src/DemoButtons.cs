@@ -1,0 +1,20 @@
+using ShutterStroll.Management;
+using UnityEngine;
+
+/// <summary>
+/// Button targets for the demo build.
+/// </summary>
+public class DemoButtons : MonoBehaviour
+{
+    public void BackToMenu()
+    {
+        // Loads the menu scene through the game's scene manager.
+        Game.Instance.sceneManager.LoadScene("MainMenu", false);
+    }
+    
+    public void Quit()
+    {
+        Application.Quit();
+    }
+    
+}

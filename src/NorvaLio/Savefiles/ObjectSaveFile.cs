@@ -1,0 +1,50 @@
+using Newtonsoft.Json;
+using NorvaLio.Savefiles.Compactor;
+using NorvaLio.Savefiles.Encryption;
+using UnityEngine;
+
+namespace NorvaLio.Savefiles
+{
+    [System.Serializable]
+    public class ObjectSaveFile : ISaveFile
+    {
+        System.Type type;
+        object data;
+
+        string rawData;
+
+        public ObjectSaveFile(string name, bool isEncrypted): base(name, isEncrypted) {}
+
+        public void SetData<T>(object data) where T : class
+        {
+            type = typeof(T);
+            this.data = data;
+        }
+
+        public T GetData<T>() where T : class
+        {
+            // Deserializes lazily from the text kept by LoadData, on the first request only.
+            if (data == null)
+            {
+                type = typeof(T);
+                data = JsonConvert.DeserializeObject<T>(rawData);
+            }
+
+            // Returns null when the stored object is not a T; a later call asking for another type
+            // still gets this same instance, since deserialization only runs while data is null.
+            return data as T;
+        }
+
+        public override void LoadData(string data)
+        {
+            rawData = data;
+        }
+
+        public override string SaveData()
+        {
+            // Serializes the in-memory object only, so a file loaded but never read saves as null
+            // rather than its raw text.
+            return JsonConvert.SerializeObject(data, Formatting.Indented);
+        }
+    }
+}

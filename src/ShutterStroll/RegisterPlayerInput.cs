@@ -1,0 +1,54 @@
+using ShutterStroll.Management;
+using NorvaLio;
+using UnityEngine;
+using UnityEngine.InputSystem;
+namespace ShutterStroll {
+  public class RegisterPlayerInput : MonoBehaviour {
+    private Game gameManager;
+    private InputActionMap playerControls;
+    private InputActionMap uiControls;
+    private InputActionMap cameraControls;
+    private InputActionMap debugControls;
+
+    /// <summary>
+    /// Must run before Init, which uses the maps found here.
+    /// </summary>
+    private void Start() {
+      gameManager = Game.Instance;
+      
+      gameManager.input = GetComponent<PlayerInput>();
+      
+      // The true flag throws if a named map is absent from the asset.
+      playerControls = gameManager.input.actions.FindActionMap("Player", true);
+      uiControls = gameManager.input.actions.FindActionMap("UI", true);
+      cameraControls = gameManager.input.actions.FindActionMap("Camera Controls", true);
+      debugControls = gameManager.input.actions.FindActionMap("Debug", true);
+      
+      gameManager.events.StartListening(EventManager.EventType.UI_OPEN, DisablePlayer);
+      gameManager.events.StartListening(EventManager.EventType.UI_CLOSE, EnablePlayer);
+    }
+
+    /// <summary>
+    /// Unsubscribes here while subscribing in Start, so re-enabling does not resubscribe.
+    /// </summary>
+    private void OnDisable() {
+      gameManager.events.StopListening(EventManager.EventType.UI_OPEN, DisablePlayer);
+      gameManager.events.StopListening(EventManager.EventType.UI_CLOSE, EnablePlayer);
+    }
+
+    public void Init() {
+      // Switching maps disables the others, so UI and Debug are enabled again after it.
+      gameManager.input.SwitchCurrentActionMap(playerControls.name);
+      uiControls.Enable();
+      debugControls.Enable();
+    }
+
+    private void EnablePlayer() {
+      playerControls.Enable();
+    }
+
+    private void DisablePlayer() {
+      playerControls.Disable();
+    }
+  }
+}
