@@ -17,12 +17,12 @@ public class DevCommands : MonoBehaviour
         SimpleConsoleCommand lospecCommand = new SimpleConsoleCommand(
             "lospec",
             "Toggle off postprocessing.",
-            action: LospecCommand
+            null, LospecCommand
             );
         SimpleConsoleCommand dataCommand = new SimpleConsoleCommand(
             "data",
             "Open the game data.",
-            action: OpenData
+            null, OpenData
             );
     }
 

@@ -21,9 +21,7 @@ public class MapDisplay : MonoBehaviour
         {
             for (int x = 0; x < width; x++)
             {
-                // Pixels are written at index height*x + y, while SetPixels32 reads rows of width,
-                // so this relies on the map being square.
-                colourMap[height * x + y] = Color32.Lerp(Color.black, Color.white, heightMap[x, y]);
+                colourMap[y * width + x] = Color32.Lerp(Color.black, Color.white, heightMap[x, y]);
             }
         }
 

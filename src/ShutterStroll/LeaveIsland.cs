@@ -4,12 +4,21 @@ using UnityEngine;
 
 namespace ShutterStroll {
   public class LeaveIsland : MonoBehaviour {
+    [SerializeField] private CanvasGroup objective;
+
+    private LTDescr tween;
+
     private void OnTriggerEnter(Collider other) {
       if (!other.CompareTag("Player")) return;
       Leave();
     }
 
+    /// <summary>
+    /// Fades the objective in and back out, like the return-to-boat hint; ignored while it runs.
+    /// </summary>
     public void ShowGameObjective() {
+      if (tween != null && LeanTween.isTweening(tween.id)) return;
+      tween = LeanTween.alphaCanvas(objective, 1, 2).setLoopPingPong(1);
     }
 
     /// <summary>

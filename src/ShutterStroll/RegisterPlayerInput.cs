@@ -41,6 +41,14 @@ namespace ShutterStroll {
       gameManager.input.SwitchCurrentActionMap(playerControls.name);
       uiControls.Enable();
       debugControls.Enable();
+
+      var movement = GetComponent<PlayerMovement>();
+      playerControls["Move"].performed += ctx => movement.Move(ctx.ReadValue<Vector2>());
+      playerControls["Move"].canceled += ctx => movement.Move(Vector2.zero);
+      playerControls["Jump"].performed += ctx => movement.StartJump();
+      playerControls["Jump"].canceled += ctx => movement.StopJump();
+      playerControls["Crouch"].performed += ctx => movement.Crouch();
+      playerControls["Sprint"].performed += ctx => { if (gameManager.Settings.AllowSprinting) movement.Sprint(); };
     }
 
     private void EnablePlayer() {

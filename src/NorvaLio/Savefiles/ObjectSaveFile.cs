@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using NorvaLio.Savefiles.Compactor;
-using NorvaLio.Savefiles.Encryption;
 using UnityEngine;
 
 namespace NorvaLio.Savefiles
@@ -15,7 +13,7 @@ namespace NorvaLio.Savefiles
 
         public ObjectSaveFile(string name, bool isEncrypted): base(name, isEncrypted) {}
 
-        public void SetData<T>(object data) where T : class
+        public void SetData<T>(T data) where T : class
         {
             type = typeof(T);
             this.data = data;

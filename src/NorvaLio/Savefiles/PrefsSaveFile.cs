@@ -29,7 +29,7 @@ namespace NorvaLio.Savefiles
             return value;
         }
 
-        public bool GetBool(string key, bool fallback)
+        public bool GetBool(string key, bool fallback = false)
         {
             var s = TryGet(key, fallback);
 

@@ -145,9 +145,9 @@ namespace ShutterStroll.Generation
         {
             Vector2Int next = Vector2Int.zero;
             float height = float.MaxValue;
-            for (int x = -searchRadius; x < searchRadius; x++)
+            for (int x = -searchRadius; x <= searchRadius; x++)
             {
-                for (int y = -searchRadius; y < searchRadius; y++)
+                for (int y = -searchRadius; y <= searchRadius; y++)
                 {
                     if (x != 0 || y != 0)
                     {

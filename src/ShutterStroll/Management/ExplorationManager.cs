@@ -4,7 +4,6 @@ using UnityEngine;
 using TMPro;
 using NorvaLio;
 using ShutterStroll.Generation;
-using ShutterStroll.Structures;
 using ShutterStroll.UI;
 
 namespace ShutterStroll.Management

@@ -7,7 +7,7 @@ namespace ShutterStroll.Management
     {
         public override void Initialize(Game manager)
         {
-
+            SaveFileCommands.ActivateCommands();
         }
         /// <summary>
         /// Unity calls these on pause and quit. Every save file is flushed.

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using NorvaLio;
 using ShutterStroll.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

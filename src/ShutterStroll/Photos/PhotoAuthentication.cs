@@ -54,7 +54,7 @@ namespace ShutterStroll.Photos {
         imageBinary = memoryStream.ToArray();
       }
 
-      return Files.Hashing.GetHash(imageBinary);
+      return NorvaLio.Files.Hashing.GetHash(imageBinary);
     }
 
     private static void SetCoordinates(ImageMetadata metadata, int seed) {

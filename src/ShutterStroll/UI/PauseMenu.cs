@@ -95,6 +95,18 @@ namespace ShutterStroll.UI
             controls.Show();
         }
 
+        /// <summary>
+        /// Button target: marks the current island as a favourite, or forgets it if it is one.
+        /// </summary>
+        public void ToggleFavourite()
+        {
+            int seed = Game.GameState.Seed.GetSeed();
+            if (MemoriesManager.Instance.IsFavourite(seed))
+                MemoriesManager.Instance.RemoveFavourite(seed);
+            else
+                MemoriesManager.Instance.SetFavourite(seed);
+        }
+
         public void ExitToMenu()
         {
             Game.GameState.ResetGameState();
