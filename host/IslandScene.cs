@@ -230,7 +230,10 @@ public static class IslandScene
         return source;
     }
 
-    /// <summary>The maps RegisterPlayerInput looks up, with the actions the scripts use.</summary>
+    /// <summary>
+    /// The maps RegisterPlayerInput looks up, with the actions the scripts use; one copy a player,
+    /// as PlayerInput keeps its own copy of the asset, so handlers end with their scene.
+    /// </summary>
     static InputActionAsset Actions()
     {
         var asset = ScriptableObject.CreateInstance<InputActionAsset>();

@@ -40,11 +40,10 @@ public static class MainMenuScene
             root.AddComponent<SaveManager>(),
         });
         root.AddComponent<DevCommands>();
-        var fps = Make.Text("FPS", root.transform, "");
-        // The overlay starts hidden; the console's showfps shows it.
-        fps.enabled = false;
-        fps.gameObject.AddComponent<ShowFPS>();
-        Make.Obj("UICamera", root.transform, typeof(Camera), typeof(UICamera));
+        // The frame-rate overlay starts hidden; the console's showfps shows it.
+        root.AddComponent<TextMeshProUGUI>().enabled = false;
+        root.AddComponent<ShowFPS>();
+        root.AddComponent<UICamera>();
 
         Make.Obj("Main Camera", null, typeof(Camera), typeof(UniversalAdditionalCameraData)).tag = "MainCamera";
         var titleCamera = Make.Add<CinemachineVirtualCamera>("TitleCamera");
@@ -57,8 +56,8 @@ public static class MainMenuScene
         var title = Make.Screen<TitleScreen>("Title", ui);
         var menu = Make.Screen<MainMenu>("MainMenu", ui);
         var options = Options(ui);
-        var credits = Make.Screen<CreditsMenu>("Credits", ui);
-        var memories = Make.Screen<UIMemoryScreen>("Memories", ui);
+        var credits = Make.Screen<CreditsMenu>("CreditsScreen", ui);
+        var memories = Make.Screen<UIMemoryScreen>("MemoriesScreen", ui);
         var modal = Make.Screen<UIModalWindow>("Modal", ui);
 
         Make.Text("TitleText", title.transform, "Shutter Stroll");

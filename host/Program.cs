@@ -114,7 +114,7 @@ public static class Host
                 EngineHost.Run(Number(rest));
                 break;
             case "screen":
-                Console.Write(Screen());
+                Console.Write(Describe());
                 break;
             case "quit":
                 Application.Quit();
@@ -154,7 +154,7 @@ public static class Host
     }
 
     /// <summary>What the player sees: scene, top screen, visible texts, and the game's state.</summary>
-    static string Screen()
+    static string Describe()
     {
         var text = new StringBuilder();
         var top = (UnityEngine.Object.FindObjectOfType(typeof(UIScreen)) as UIScreen)?.topScreen;
@@ -162,6 +162,9 @@ public static class Host
         foreach (var label in UnityEngine.Object.FindObjectsOfType<TMP_Text>())
             if (label.isActiveAndEnabled && !string.IsNullOrEmpty(label.text) && Visible(label.transform))
                 text.AppendLine("  " + label.name + ": " + label.text.Replace("\n", " / "));
+        foreach (var control in UnityEngine.Object.FindObjectsOfType<Selectable>())
+            if (control.isActiveAndEnabled && Visible(control.transform) && Value(control) is string value)
+                text.AppendLine("  " + control.name + " = " + value);
         var game = Game.Instance;
         if (game != null)
             text.AppendLine($"mode: {game.GameState.Mode}, seed: {game.GameState.Seed.GetSeed()} ({game.GameState.Seed.GetSeedString()}), photo taken: {game.GameState.HasTakenPhoto}");
@@ -170,6 +173,14 @@ public static class Host
             text.AppendLine("player: " + player.transform.position);
         return text.ToString();
     }
+
+    static string Value(Selectable control) => control switch
+    {
+        Slider slider => slider.value.ToString("0.##", CultureInfo.InvariantCulture),
+        Toggle toggle => toggle.isOn.ToString(),
+        TMP_Dropdown dropdown => dropdown.options.Count > 0 ? dropdown.options[dropdown.value].text : "",
+        _ => null,
+    };
 
     /// <summary>No faded-out canvas group and no switched-off canvas above it.</summary>
     static bool Visible(Transform t)

@@ -39,15 +39,18 @@ namespace ShutterStroll.UI
         private void OnEnable()
         {
             Game.events.StartListening(EventManager.EventType.PAUSE, EnableUI);
-            Game.events.StartListening(EventManager.EventType.UNPAUSE, () => DisableUI());
-            Game.events.StartListening(EventManager.EventType.ENTER_BOAT, () => DisableUI(true));
+            Game.events.StartListening(EventManager.EventType.UNPAUSE, Unpause);
+            Game.events.StartListening(EventManager.EventType.ENTER_BOAT, EnterBoat);
         }
          private void OnDisable()
         {
             Game.events.StopListening(EventManager.EventType.PAUSE, EnableUI);
-            Game.events.StopListening(EventManager.EventType.UNPAUSE, () => DisableUI());
-            Game.events.StopListening(EventManager.EventType.ENTER_BOAT, () => DisableUI(true));
+            Game.events.StopListening(EventManager.EventType.UNPAUSE, Unpause);
+            Game.events.StopListening(EventManager.EventType.ENTER_BOAT, EnterBoat);
         }
+
+        void Unpause() => DisableUI();
+        void EnterBoat() => DisableUI(true);
 
 
         /// <summary>
