@@ -60,7 +60,7 @@ public static class MainMenuScene
         var memories = Make.Screen<UIMemoryScreen>("MemoriesScreen", ui);
         var modal = Make.Screen<UIModalWindow>("Modal", ui);
 
-        Make.Text("TitleText", title.transform, "Shutter Stroll");
+        Make.Text("TitleText", title.transform, "Title");
         title.Set("m_MainMenu", menu).Set("m_Light", sun).Set("m_Camera", titleCamera);
 
         var m = menu.transform;
