@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using NorvaLio.DevConsole;
 using ShutterStroll.Management;
@@ -25,10 +28,27 @@ public static class Host
     {
         int data = Array.IndexOf(args, "--data");
         Echo = Console.Out;
+        int itch = Array.IndexOf(args, "--itch-latest");
+        if (itch >= 0)
+            StartItchServer(args[itch + 1]);
         Setup(data >= 0 ? args[data + 1] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ShutterStroll"));
         string line;
         while (EngineHost.IsRunning && (line = Console.ReadLine()) != null)
             Execute(line);
+    }
+
+    /// <summary>
+    /// Starts the itch.io version endpoint's replacement (stubs/) on a free port of this machine,
+    /// answering the checker's channel with LATEST, and points the itch.io URLs at it.
+    /// </summary>
+    static void StartItchServer(string latest)
+    {
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        new ItchStandIn.VersionServer(port, new Dictionary<string, string> { { "release-win", latest } }).Start();
+        Environment.SetEnvironmentVariable("STANDIN_URL_REWRITE", "https://itch.io=http://127.0.0.1:" + port);
     }
 
     /// <summary>Settings, assets and scenes, then loads the main menu (at the next frame).</summary>
