@@ -8,7 +8,8 @@ public class DemoButtons : MonoBehaviour
 {
     public void BackToMenu()
     {
-        // Loads the menu scene through the game's scene manager.
+        // Resets the game state, then loads the menu scene through the game's scene manager.
+        Game.Instance.GameState.ResetGameState();
         Game.Instance.sceneManager.LoadScene("MainMenu", false);
     }
     

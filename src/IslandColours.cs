@@ -116,9 +116,7 @@ public class IslandColours : MonoBehaviour
         // The fifth power skews rain toward zero; a draw of 0.5 gives about 0.03.
         weather.rainAmount = Mathf.Pow(random.NextFloat(), 5);
 
-        // This uses Unity's global random, not the seeded one, so night is not reproducible from
-        // the seed.
-        weather.isNight = UnityEngine.Random.Range(0f, 1f) < 0.1f;
+        weather.isNight = random.NextFloat() < 0.1f;
 
         // The setting order follows the values just assigned; UpdateTime takes the seed.
         weather.SetFogDistance();

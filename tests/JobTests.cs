@@ -75,13 +75,15 @@ public class JobTests
     public void J03_NamedSeededAndDailyIslands()
     {
         Boot();
-        string named = Run("click Credits", "click ExploreNamed", "wait 2", "screen");
-        Assert.Matches(@"Discord presence: On (Circle Isle|Counting Cay|Euler Rock) \| \d\d°", named);
-        Assert.Contains("scene: 3D Island", named);
-
+        // From the menu; J4 visits a seed from an island.
         string seeded = Run("console seed 445", "wait 2", "screen");
         Assert.Contains("Visiting island 445", seeded);
+        Assert.Contains("scene: 3D Island", seeded);
         Assert.Contains("Seed: <mspace=.8em>00°00'N 04°45'E", seeded);
+
+        string named = Run("press Pause", "click ExitToMenu", "wait 2", "click Credits", "click ExploreNamed", "wait 2", "screen");
+        Assert.Matches(@"Discord presence: On (Circle Isle|Counting Cay|Euler Rock) \| \d\d°", named);
+        Assert.Contains("scene: 3D Island", named);
 
         string daily = Run("press Pause", "click ExitToMenu", "wait 2", "click Daily", "wait 2", "screen");
         DateTime today = DateTime.Now;
@@ -94,7 +96,7 @@ public class JobTests
     public void J04_TheSeedBuildsTheIslandAndTheSameSeedBuildsItAgain()
     {
         Boot();
-        Run("click Play", "wait 2", "console seed 7", "wait 2");
+        Run("click Play", "wait 2", "console seed 13", "wait 2");
         var island = GameObject.Find("Island").transform;
         string[] parts = Enumerable.Range(0, island.childCount).Select(i => island.GetChild(i).name).Distinct().ToArray();
         Assert.Subset(new HashSet<string>(parts), new HashSet<string> { "Terrain", "River", "Rock(Clone)", "Tree(Clone)", "Grass" });
@@ -107,7 +109,10 @@ public class JobTests
         string Fingerprint() => string.Join(";", GameObject.Find("Terrain").GetComponent<MeshFilter>().mesh.vertices.Sum(v => v.y), GameObject.Find("SpawnPoint").transform.position,
             GameObject.Find("Island").transform.childCount, GameObject.Find("Sun").GetComponent<Light>().color);
         string first = Fingerprint();
-        Run("console seed 7", "wait 2");
+        // The seed's draw makes island 13 a night island on every visit.
+        Assert.True(GameObject.Find("Weather").GetComponent<WeatherControl>().isNight);
+        Run("console seed 13", "wait 2");
+        Assert.True(GameObject.Find("Weather").GetComponent<WeatherControl>().isNight);
         Assert.Equal(first, Fingerprint());
     }
 
@@ -166,7 +171,9 @@ public class JobTests
         string next = Run("click NextIsland", "wait 2", "screen");
         Assert.NotEqual(Coordinates(island), Coordinates(next));
         Assert.Contains("photo taken: False", next);
-        Assert.Contains("scene: MainMenu", Run("click BoatMenu", "wait 2", "screen"));
+        string menu = Run("click BoatMenu", "wait 2", "screen");
+        Assert.Contains("scene: MainMenu", menu);
+        Assert.Contains("Discord presence:  | Preparing Exploration", menu);
     }
 
     [Fact]

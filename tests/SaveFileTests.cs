@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using NorvaLio;
 using NorvaLio.Files;
 using NorvaLio.Savefiles;
+using ShutterStroll.Photos;
+using UnityEngine;
 using Xunit;
 
 public class SaveFileTests
@@ -64,5 +67,17 @@ public class SaveFileTests
 
         cipher = Encryption.Encrypt("text", "0123456789abcdefXYZ");
         Assert.Equal("text", Encryption.Decrypt(cipher, "0123456789abcdef"));
+    }
+
+    [Fact]
+    public void PhotoMetadataReadsBackTheValueSetInMemory()
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllBytes(path, new Texture2D(4, 4).EncodeToPNG());
+        var metadata = new ImageMetadata(path);
+
+        metadata.SetMetaData(ImageMetadata.Metadata.Comment, "0031415926ABCDEF");
+        Assert.Equal("0031415926ABCDEF", metadata.GetMetaData(ImageMetadata.Metadata.Comment));
+        Assert.Equal(31415926, PhotoAuthentication.GetSeedFromMetadata(metadata));
     }
 }

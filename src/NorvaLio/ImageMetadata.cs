@@ -81,8 +81,7 @@ namespace NorvaLio
             Array.Copy(rawBytes, value, rawBytes.Length);
             value[^1] = 0;
             item.Value = value;
-            // Len is set one higher than the array length.
-            item.Len = item.Value.Length + 1;
+            item.Len = item.Value.Length;
             m_Image.SetPropertyItem(item);
         }
 

@@ -116,7 +116,7 @@ namespace ShutterStroll.Management
 
             if (int.TryParse(args[0], out int seed))
             {
-                SetSeedAndRestart(seed);
+                StartGameSeeded(seed);
                 return $"Visiting island {seed}";
             }
 
