@@ -281,7 +281,7 @@ public class HeightMapOperations
         {
             for (int y = 0; y < smoothHeightMap.height; y++)
             {
-                Color convolutedPixel = Color.black;
+                Color convolutedPixel = Color.clear;
                 for (int i = -blurSize / 2; i <= blurSize / 2; i++)
                 {
                     for (int j = -blurSize / 2; j <= blurSize / 2; j++)

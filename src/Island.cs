@@ -27,6 +27,7 @@ public class Island : MonoBehaviour
     public float cliffiness = 0.5f;
 
     public Vector3 worldDimensions;
+    private float? baseHeight;
 
     private void OnDrawGizmosSelected()
     {
@@ -61,10 +62,11 @@ public class Island : MonoBehaviour
         cliffiness = Mathf.Clamp(random.NextFloat(), 0.0f, 0.999f);
         
         Vector3 scaleFactor = Vector3.one;
-        // Only height varies by seed, between 0.5 and 1.5 times. The scaling compounds, so calling
-        // this again multiplies the previous result.
+        // Only height varies by seed, between 0.5 and 1.5 times the height the island started with.
         scaleFactor.y = (0.5f + random.NextFloat());
         
+        baseHeight ??= worldDimensions.y;
+        worldDimensions.y = baseHeight.Value;
         worldDimensions.Scale(scaleFactor);
         
         

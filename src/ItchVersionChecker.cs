@@ -29,20 +29,20 @@ public class ItchVersionChecker : GameVersionChecker
             .completed += _ =>
             {
                 ReadResponse(request, callback);
+                request.Dispose();
             };
     }
 
     private void ReadResponse(UnityWebRequest request, Action<string, Action> callback)
     {
-        // On a connection error the label becomes empty but the click action is still passed.
-        if (request.result == UnityWebRequest.Result.ConnectionError)
+        // On a connection or HTTP error the label becomes empty but the click action is still passed.
+        if (request.result != UnityWebRequest.Result.Success)
         {
             callback?.Invoke(string.Empty, GetOnButtonClick());
         }
         else
         {
-            // Expects JSON with a "latest" field. Other non-connection failures still reach this
-            // parse.
+            // Expects JSON with a "latest" field.
             var currentVersion = JsonUtility.FromJson<VersionNumber>(request.downloadHandler.text);
 
             // Exact string comparison with Application.version, so "1.0" and "1.0.0" count as

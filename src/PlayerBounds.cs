@@ -14,7 +14,7 @@ public class PlayerBounds : MonoBehaviour
 		// since PlayerMovement clears it.
 		if (Vector2.SqrMagnitude(playerPosition - boundPosition) > boundRadius * boundRadius)
 		{
-			player.AddHorizontalVelocity((playerPosition.normalized * boundRadius) - playerPosition);
+			player.AddHorizontalVelocity(((playerPosition - boundPosition).normalized * boundRadius) + boundPosition - playerPosition);
 		}
 	}
 

@@ -14,6 +14,8 @@ public class ScreenFade : MonoBehaviour
     private bool _inProgress;
 
     [ContextMenu("Toggle")]
+    private void ToggleFromMenu() => StartCoroutine(Toggle());
+
     public IEnumerator Toggle()
     {
         // A toggle that arrives during a fade is dropped, not queued.

@@ -17,7 +17,7 @@ public class SmoothHeightConstraint : MonoBehaviour
 		// The last argument is the time step; springiness 3 converges as if three times the frame
 		// time passed. The huge max speed means no cap.
 		transform.position = Vector3.SmoothDamp(transform.position,
-			heightTarget.position + (Vector3.down * heightDifference),
+			heightTarget.position + (Vector3.up * heightDifference),
 			ref heightVelocity,
 			smoothTime,
 			100000f,

@@ -75,7 +75,7 @@ public class UIScreen : MonoBehaviour
             return;
         }
 
-        Deactivate();
+        m_CanvasGroup.interactable = false;
         TweenOut();
         stack.Pop();
         // The screen beneath becomes interactive again after the pop.
@@ -84,8 +84,9 @@ public class UIScreen : MonoBehaviour
 
     protected virtual void TweenIn()
     {
-        // The completion handler pins alpha at exactly 1 after the fade.
-        LeanTween.alphaCanvas(m_CanvasGroup, 1.0f, 0.15f).setOnComplete(_ => m_CanvasGroup.alpha = 1.0f);
+        // Fades in from 0, since Activate has already set alpha to 1; the completion handler pins
+        // alpha at exactly 1 after the fade.
+        LeanTween.alphaCanvas(m_CanvasGroup, 1.0f, 0.15f).setFrom(0f).setOnComplete(_ => m_CanvasGroup.alpha = 1.0f);
     }
 
     protected virtual void TweenOut()

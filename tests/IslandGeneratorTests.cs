@@ -100,6 +100,32 @@ public class IslandGeneratorTests
             Assert.Equal(first[part], again[part]);
             Assert.NotEqual(first[part], other[part]);
         }
+
+        // Drawn again on the same island, the seed keeps its height.
+        float height = island.Height;
+        island.RandomizeAttributes(8);
+        Assert.Equal(height, island.Height);
+    }
+
+    [Fact]
+    public void RiverWalksDownhillToTheSea()
+    {
+        EngineHost.Reset();
+        var islandObject = new GameObject("Island");
+        var slope = islandObject.AddComponent<Island>();
+        slope.worldDimensions = new Vector3(20, 10, 20);
+        var river = islandObject.AddComponent<RiverGenerator>();
+        river.riverPrefab = new GameObject("River prefab", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshCollider));
+        river.width = 1;
+        river.searchRadius = 1;
+        // The land falls toward +x and meets the sea (0.2 of the height) at the edge, x = 20.
+        var heights = new float[21, 21];
+        for (int x = 0; x <= 20; x++)
+            for (int y = 0; y <= 20; y++)
+                heights[x, y] = 1 - x / 24f;
+
+        float[,] erosion = river.GenerateRiverObject(heights, new System.Random(1), slope);
+        Assert.Contains(Enumerable.Range(0, 21), y => erosion[20, y] < 0);
     }
 
     [Fact]

@@ -87,5 +87,7 @@ public class MathRuleTests
         Assert.Equal(new[] { 2, 3 }, numbers.GetRange(1, 2));
         Assert.Equal(new[] { 1, 2 }, numbers.GetRange(-4, 1));
         Assert.Equal(new[] { 5, 6 }, numbers.GetRange(4, 99));
+        Assert.Empty(numbers.GetRange(6, 9));
+        Assert.Empty(new int[0].GetRange(0, 3));
     }
 }

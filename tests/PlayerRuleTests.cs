@@ -161,6 +161,27 @@ public class PlayerRuleTests
     }
 
     [Fact]
+    public void BoundsPushTowardTheirCentreAndTheRigKeepsItsHeightOverTheView()
+    {
+        BuildPlayer();
+        var bounds = new GameObject("Bounds");
+        bounds.SetActive(false);
+        bounds.transform.position = new Vector3(30f, 0f, 0f);
+        var push = bounds.AddComponent<PlayerBounds>();
+        Set(push, "boundRadius", 10f);
+        Set(push, "player", movement);
+        bounds.SetActive(true);
+
+        var rig = new GameObject("Rig");
+        rig.transform.position = movement.eyes.position + Vector3.up;
+        rig.AddComponent<SmoothHeightConstraint>().heightTarget = movement.eyes;
+        EngineHost.Run(.5f);
+
+        Assert.InRange(movement.transform.position.x, 2f, 20f);
+        Assert.Equal(movement.eyes.position.y + 1f, rig.transform.position.y, 1);
+    }
+
+    [Fact]
     public void SprintingNeedsTheSetting()
     {
         BuildPlayer();

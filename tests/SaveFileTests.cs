@@ -20,6 +20,8 @@ public class SaveFileTests
         Assert.Equal(0.5f, prefs.GetFloat("volume", 1f));
         Assert.Equal(7, prefs.GetInt("broken", 7));
         Assert.True(prefs.GetBool("missing", true));
+        Assert.Null(prefs.GetString("name", null));
+        prefs.SetString("name", null);
 
         // A missing key keeps its fallback, so the next save writes it.
         string saved = prefs.SaveData();
@@ -41,6 +43,11 @@ public class SaveFileTests
         var reloaded = new ObjectSaveFile("memories", false);
         reloaded.LoadData(file.SaveData());
         Assert.Equal("cove", reloaded.GetData<Dictionary<int, string>>()[42]);
+
+        // Loaded and saved again without being read, it keeps its text.
+        var unread = new ObjectSaveFile("memories", false);
+        unread.LoadData(file.SaveData());
+        Assert.Equal(file.SaveData(), unread.SaveData());
     }
 
     [Fact]
@@ -79,5 +86,20 @@ public class SaveFileTests
         metadata.SetMetaData(ImageMetadata.Metadata.Comment, "0031415926ABCDEF");
         Assert.Equal("0031415926ABCDEF", metadata.GetMetaData(ImageMetadata.Metadata.Comment));
         Assert.Equal(31415926, PhotoAuthentication.GetSeedFromMetadata(metadata));
+
+        // A plain PNG holds no property to start from.
+        File.WriteAllBytes(path, System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGNgAAAAAgABSK+kcQAAAABJRU5ErkJggg=="));
+        var plain = new ImageMetadata(path);
+        plain.SetMetaData(ImageMetadata.Metadata.Comment, "0031415926ABCDEF");
+        Assert.Equal("0031415926ABCDEF", plain.GetMetaData(ImageMetadata.Metadata.Comment));
+
+        // Waiting for the file lasts while another holder locks it.
+        System.Threading.Tasks.Task waiting;
+        using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+        {
+            waiting = plain.WaitForFileFree(path);
+            Assert.False(waiting.IsCompleted);
+        }
+        Assert.True(EngineHost.RunUntil(() => waiting.IsCompleted, 3f));
     }
 }

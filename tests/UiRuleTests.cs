@@ -7,6 +7,7 @@ using ShutterStroll.Management;
 using ShutterStroll.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -99,6 +100,48 @@ public class UiRuleTests
         game.events.TriggerEvent(EventManager.EventType.TAKE_PICTURE);
         leave.Leave();
         Assert.True(entered);
+    }
+
+    [Fact]
+    public void DialogButtonReturnsToItsRestHeightAfterQuickPresses()
+    {
+        EngineHost.Reset();
+        var go = Inactive("Button");
+        go.AddComponent<RectTransform>().sizeDelta = new Vector2(200f, 50f);
+        go.transform.localPosition = Vector3.up * 10f;
+        var tween = go.AddComponent<DialogButtonTween>();
+        Set(tween, "m_Button", go.AddComponent<Button>());
+        go.SetActive(true);
+        var pointer = new PointerEventData(null);
+
+        tween.OnPointerDown(pointer);
+        EngineHost.Run(.1f);
+        tween.OnPointerUp(pointer);
+        EngineHost.Run(.05f);
+        tween.OnPointerDown(pointer);
+        EngineHost.Run(.1f);
+        tween.OnPointerUp(pointer);
+        EngineHost.Run(.3f);
+        Assert.Equal(10f, go.transform.localPosition.y, 3);
+    }
+
+    [Fact]
+    public void CameraEventReachesEveryHandlerWhileOneUnregisters()
+    {
+        var opened = ScriptableObject.CreateInstance<ScriptableEvent>();
+        int calls = 0;
+        System.Action once = null;
+        once = () =>
+        {
+            calls++;
+            opened.Unregister(once);
+        };
+        opened.Register(once);
+        opened.Register(() => calls += 10);
+
+        opened.Invoke();
+        opened.Invoke();
+        Assert.Equal(21, calls);
     }
 
     /// <summary>

@@ -35,10 +35,9 @@ namespace NorvaLio
         public ImageMetadata(string path)
         {
             m_Path = path;
-            // The stream is disposed when the constructor returns, yet the Image keeps using it
-            // later.
-            using var image = new FileStream(m_Path, FileMode.Open, FileAccess.Read);
-            m_Image = Image.FromStream(image);
+            // The Image keeps using its stream, so it reads from a copy in memory, which also leaves
+            // the file free to be written.
+            m_Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(m_Path)));
         }
 
         /// <summary>
@@ -71,8 +70,8 @@ namespace NorvaLio
         public void SetMetaData(Metadata category, string content)
         {
             // Reuses the first existing property as a template, because PropertyItem has no public
-            // constructor. The image must already hold at least one property.
-            var item = m_Image.PropertyItems[0];
+            // constructor; an image without properties gets one made through reflection.
+            var item = m_Image.PropertyItems.FirstOrDefault() ?? (PropertyItem)Activator.CreateInstance(typeof(PropertyItem), true);
             item.Id = (int)category;
             item.Type = 0x2; // ASCII string
             var rawBytes = System.Text.Encoding.ASCII.GetBytes(content);
@@ -87,21 +86,20 @@ namespace NorvaLio
 
         public void SaveMetadata()
         {
-            // FileMode.Create truncates the file before saving, so a failed save loses the
-            // original.
-            using var image = new FileStream(m_Path, FileMode.Create);
+            // Saved in memory first, so a failed save leaves the original file as it was.
+            using var image = new MemoryStream();
             m_Image.Save(image, m_Image.RawFormat);
+            File.WriteAllBytes(m_Path, image.ToArray());
         }
 
         public async Task WaitForFileFree(string path)
         {
-            // Starts as true, so the loop body never runs.
-            var fileAvailable = true;
+            var fileAvailable = false;
             while (!fileAvailable)
             {
                 try
                 {
-                    using (File.Open(m_Path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    using (File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
                     {
                         fileAvailable = true;
                     }

@@ -37,9 +37,8 @@ namespace NorvaLio
 
         public void Invoke()
         {
-            // Registering or unregistering from inside a handler changes the list mid-iteration
-            // and throws.
-            foreach (var action in events)
+            // Runs over a copy, so a handler may register or unregister while the event is invoked.
+            foreach (var action in events.ToArray())
             {
                 action?.Invoke();
             }

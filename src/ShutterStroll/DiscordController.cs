@@ -67,7 +67,7 @@ namespace ShutterStroll {
       string bigImageKey = "shutterstroll_icon";
       string bottomText = "Exploring";
 
-      // After a photo, the small image and text switch to the return-to-boat goal.
+      // After a photo, the big image and text switch to the return-to-boat goal.
       if (state.HasTakenPhoto) {
         bigImageKey = "compass";
         bottomText = "Returning to boat";
@@ -88,8 +88,7 @@ namespace ShutterStroll {
         Details = topText,
         State = bottomText,
         Assets = {
-          LargeImage = "test",
-          SmallImage = bigImageKey
+          LargeImage = bigImageKey
         }
       };
     }

@@ -29,9 +29,9 @@ namespace ShutterStroll {
     }
 
     /// <summary>
-    /// Unsubscribes here while subscribing in Start, so re-enabling does not resubscribe.
+    /// Unsubscribes when destroyed, so the listeners subscribed in Start outlive a disable.
     /// </summary>
-    private void OnDisable() {
+    private void OnDestroy() {
       gameManager.events.StopListening(EventManager.EventType.UI_OPEN, DisablePlayer);
       gameManager.events.StopListening(EventManager.EventType.UI_CLOSE, EnablePlayer);
     }

@@ -25,7 +25,7 @@ namespace NorvaLio.Extensions
             start = start >= array.Length ? array.Length : start;
             end = end >= array.Length ? array.Length - 1 : end;
             end = end < start ? start : end;
-            var newArray = new T[(end - start) + 1];
+            var newArray = new T[Math.Min((end - start) + 1, array.Length - start)];
             Array.Copy(array, start, newArray, 0, newArray.Length);
             return newArray;
         }

@@ -16,11 +16,13 @@ namespace NorvaLio.Extensions
                 points[i] = new Vector3(cosAngle * radius, 0, sinAngle * radius);
             }
 
+            Matrix4x4 matrix = Gizmos.matrix;
             Gizmos.matrix = Matrix4x4.Translate(center) * Matrix4x4.Rotate(Quaternion.FromToRotation(Vector3.up, normal));
             for (int i = 0; i < points.Length; i++)
             {
                 Gizmos.DrawLine(points[i], points[(i + 1) % points.Length]);
             }
+            Gizmos.matrix = matrix;
         }
 
         public static void DrawRays(Ray[] rays)

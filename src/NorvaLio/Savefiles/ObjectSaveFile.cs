@@ -40,9 +40,8 @@ namespace NorvaLio.Savefiles
 
         public override string SaveData()
         {
-            // Serializes the in-memory object only, so a file loaded but never read saves as null
-            // rather than its raw text.
-            return JsonConvert.SerializeObject(data, Formatting.Indented);
+            // A file loaded but never read or set saves its raw text again.
+            return data == null ? rawData : JsonConvert.SerializeObject(data, Formatting.Indented);
         }
     }
 }

@@ -82,11 +82,11 @@ namespace NorvaLio.Savefiles
             if (data.ContainsKey(key))
             {
                 // overrides existing value
-                data[key] = value.ToString();
+                data[key] = value?.ToString();
             }
             else
 			{
-                data.Add(key, value.ToString());
+                data.Add(key, value?.ToString());
 			}
         }
 
@@ -116,7 +116,7 @@ namespace NorvaLio.Savefiles
 
             foreach (var line in splitInput)
             {
-                var split = line.Split(separator);
+                var split = line.Split(new[] { separator }, 2);
                 if (split.Length >= 2)
                 {
                     SetValue(split[0], split[1]);

@@ -59,7 +59,7 @@ namespace NorvaLio.Savefiles
             }
 
             file.LoadData(fileText);
-            saves.Add(file.name, file);
+            saves[file.name] = file;
 
             return (T)file;
         }

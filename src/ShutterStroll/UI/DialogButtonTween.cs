@@ -9,7 +9,7 @@ namespace ShutterStroll.UI
     /// </summary>
     public class DialogButtonTween : ButtonTween
     {
-        private float height;
+        private float? height;
 
         private RectTransform rtx;
 
@@ -21,20 +21,20 @@ namespace ShutterStroll.UI
 
         public override void OnPointerDown(PointerEventData eventData)
         {
-            RectTransformUtility.ScreenPointToLocalPointInRectangle(rtx, eventData.pressPosition, Camera.main, out Vector2 result);
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rtx, eventData.pressPosition, eventData.pressEventCamera, out Vector2 result);
             // The x offset is taken from the pivot as a fraction of the width, times -5 degrees.
             // For example, 50 on a 200-wide button gives -1.25 degrees.
             float angle = result.x / rtx.sizeDelta.x * -5;
-            // The rest height is read at each press and restored on release.
-            height = m_Button.transform.localPosition.y;
+            // The rest height is read at the first press and restored on each release.
+            height ??= m_Button.transform.localPosition.y;
 
-            LeanTween.moveLocalY(m_Button.gameObject, height - 5f, 0.1f).setEase(LeanTweenType.easeOutCubic);
+            LeanTween.moveLocalY(m_Button.gameObject, height.Value - 5f, 0.1f).setEase(LeanTweenType.easeOutCubic);
             LeanTween.rotateZ(m_Button.gameObject, angle, 0.1f).setEase(LeanTweenType.easeOutCubic);
         }
 
         public override void OnPointerUp(PointerEventData eventData)
         {
-            LeanTween.moveLocalY(m_Button.gameObject, height, 0.1f).setEase(LeanTweenType.easeOutCubic);
+            LeanTween.moveLocalY(m_Button.gameObject, height.Value, 0.1f).setEase(LeanTweenType.easeOutCubic);
             LeanTween.rotateZ(m_Button.gameObject, 0, 0.1f).setEase(LeanTweenType.easeOutCubic);
         }
 

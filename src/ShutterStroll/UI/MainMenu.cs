@@ -30,7 +30,7 @@ namespace ShutterStroll.UI
 
         protected override void TweenIn()
         {
-            LeanTween.alphaCanvas(m_CanvasGroup, 1, 0.35f);
+            LeanTween.alphaCanvas(m_CanvasGroup, 1, 0.35f).setFrom(0f);
             for (int i = 0; i < m_Buttons.Length; i++)
             {
                 float x = m_Buttons[i].transform.localPosition.x;

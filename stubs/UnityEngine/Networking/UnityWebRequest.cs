@@ -6,7 +6,7 @@ using System.Threading;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result
         {
@@ -29,6 +29,13 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(string uri)
         {
             return new UnityWebRequest(uri);
+        }
+
+        /// <summary>
+        /// Nothing native to release here: the response is closed as soon as it is read.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         /// <summary>
