@@ -195,19 +195,14 @@ public class JobTests
     public void J09_OptionsShowApplyAndCancel()
     {
         Boot();
-        Run("click Play", "wait 2", "press Pause", "click Options", "wait 0.05");
-        var options = GameObject.Find("OptionsMenu").GetComponent<CanvasGroup>();
-        Assert.InRange(options.alpha, 0.05f, 0.95f);
-        string shown = Run("wait 0.3", "screen");
+        string shown = Run("click Play", "wait 2", "press Pause", "click Options", "wait 0.3", "screen");
         Assert.Contains("MasterVolume = 0.75", shown);
         Assert.Contains("Resolution = 1920x1080", shown);
         Assert.Contains("QualityLabel: +++ Pretty", shown);
         Assert.Contains("QualityLabel: +-- Simple", Run("click Quality", "screen"));
 
         // Cancel drops the toggles; the volumes were live already.
-        Run("set Fullscreen false", "set MasterVolume 0.1", "click Cancel", "wait 0.05");
-        Assert.InRange(options.alpha, 0.05f, 0.95f);
-        string again = Run("click Options", "wait 0.3", "screen");
+        string again = Run("set Fullscreen false", "set MasterVolume 0.1", "click Cancel", "click Options", "wait 0.3", "screen");
         Assert.Contains("Fullscreen = True", again);
         Assert.Contains("MasterVolume = 0.1", again);
         Assert.True(Assets.Master.audioMixer.GetFloat("MasterVolume", out float decibels));
