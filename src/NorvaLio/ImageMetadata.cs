@@ -87,9 +87,9 @@ namespace NorvaLio
         public void SaveMetadata()
         {
             // Saved in memory first, so a failed save leaves the original file as it was.
-            using var image = new MemoryStream();
-            m_Image.Save(image, m_Image.RawFormat);
-            File.WriteAllBytes(m_Path, image.ToArray());
+            using var buffer = new MemoryStream();
+            m_Image.Save(buffer, m_Image.RawFormat);
+            File.WriteAllBytes(m_Path, buffer.ToArray());
         }
 
         public async Task WaitForFileFree(string path)

@@ -24,8 +24,7 @@ namespace NorvaLio.DevConsole
 
         public override string Process(string[] args)
         {
-            var input = command?.Invoke(args);
-            return input;
+            return command?.Invoke(args);
         }
     }
 }

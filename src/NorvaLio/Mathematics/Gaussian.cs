@@ -7,26 +7,26 @@ namespace NorvaLio.Mathematics
         public static float[,] Create2DKernel(int size)
         {
             double[,] kernel = new double[size, size];
-            int e = (size - 1) / 2;
-            double a = 1;
-            double d = 2 * a * a;
-            double s = 0;
-            for (int i = -e; i <= e; i++)
+            int radius = (size - 1) / 2;
+            double sigma = 1;
+            double twoSigmaSquared = 2 * sigma * sigma;
+            double sum = 0;
+            for (int i = -radius; i <= radius; i++)
             {
-                for (int u = -e; u <= e; u++)
+                for (int j = -radius; j <= radius; j++)
                 {
-                    double r = System.Math.Sqrt(i * i + u * u);
-                    double j = System.Math.Exp(-(r * r) / d) / (System.Math.PI * d);
-                    kernel[i + e, u + e] = j;
-                    s += j;
+                    double distance = System.Math.Sqrt(i * i + j * j);
+                    double weight = System.Math.Exp(-(distance * distance) / twoSigmaSquared) / (System.Math.PI * twoSigmaSquared);
+                    kernel[i + radius, j + radius] = weight;
+                    sum += weight;
                 }
             }
 
-            float[,] kernel0 = new float[size, size];
+            float[,] normalizedKernel = new float[size, size];
             for (int i = 0; i < kernel.GetLength(0); i++)
-                for (int u = 0; u < kernel.GetLength(1); u++)
-                    kernel0[i, u] = (float)(kernel[i, u] / s);
-            return kernel0;
+                for (int j = 0; j < kernel.GetLength(1); j++)
+                    normalizedKernel[i, j] = (float)(kernel[i, j] / sum);
+            return normalizedKernel;
         }
 
         public static float CalculateGaussianValue(float x, float peakHeight, float mean, float deviation)

@@ -6,16 +6,16 @@ namespace NorvaLio.Mathematics
     {
         public static float DistancePointToLine(Vector2 origin, Vector2 end, Vector2 point)
         {
-            Vector2 aV = end - origin;
+            Vector2 direction = end - origin;
 
-            float limit = aV.magnitude;
+            float limit = direction.magnitude;
 
-            aV.Normalize();
+            direction.Normalize();
 
-            float cVDot = Vector2.Dot(point - origin, aV);
-            cVDot = Mathf.Clamp(cVDot, 0, limit);
+            float projection = Vector2.Dot(point - origin, direction);
+            projection = Mathf.Clamp(projection, 0, limit);
 
-            Vector3 closestPoint = origin + aV * cVDot;
+            Vector3 closestPoint = origin + direction * projection;
 
             return (closestPoint - (Vector3)point).magnitude;
         }

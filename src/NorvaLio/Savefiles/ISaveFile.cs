@@ -5,7 +5,7 @@ namespace NorvaLio.Savefiles
     public abstract class ISaveFile
     {
         public readonly string name;
-        public readonly bool isBinary;
+        public readonly bool isEncrypted;
 
         private Dictionary<string, string> data = new Dictionary<string, string>();
         private const string extension = "spkl";
@@ -16,7 +16,7 @@ namespace NorvaLio.Savefiles
         public ISaveFile(string name, bool isEncrypted)
         {
             this.name = name;
-            this.isBinary = isEncrypted;
+            this.isEncrypted = isEncrypted;
         }
 
         public string GetFileName()

@@ -67,14 +67,14 @@ namespace NorvaLio.Savefiles
 
         public string TryGet(string key, object fallback)
         {
-            var s = data.TryGetValue(key, out var output);
-            if (!s)
+            var found = data.TryGetValue(key, out var output);
+            if (!found)
             {
                 // performs the fallback
                 SetValue(key, fallback);
             }
             
-            return output ?? null;
+            return output;
         }
 
         public void SetValue(string key, object value) 

@@ -53,7 +53,7 @@ namespace NorvaLio.Savefiles
             var fileText = File.ReadAllText(finalPath);
 
             // decrypt the file if necessary
-            if (file.isBinary && fileText.Length > 0)
+            if (file.isEncrypted && fileText.Length > 0)
             {
                 fileText = Encryption.Decrypt(fileText, fileKey);
             }
@@ -92,7 +92,7 @@ namespace NorvaLio.Savefiles
                 File.Create(finalPath).Close();
             }
 
-            if (file.isBinary)
+            if (file.isEncrypted)
             {
                 fileText = Encryption.Encrypt(fileText, fileKey);
             }
