@@ -43,11 +43,11 @@ public class ItchVersionChecker : GameVersionChecker
         else
         {
             // Expects JSON with a "latest" field.
-            var currentVersion = JsonUtility.FromJson<VersionNumber>(request.downloadHandler.text);
+            var latestVersion = JsonUtility.FromJson<VersionNumber>(request.downloadHandler.text);
 
             // Exact string comparison with Application.version, so "1.0" and "1.0.0" count as
             // different.
-            var isUpToDate = currentVersion.latest.Equals(Application.version);
+            var isUpToDate = latestVersion.latest.Equals(Application.version);
             var text = baseVersion + ".itch";
             
             if(!isUpToDate)

@@ -45,8 +45,8 @@ public class PlayerMovement : MonoBehaviour
 	public bool Sprinting { get => m_IsSprinting; }
 
 	bool m_IsCrouching = false;
-	float m_Gravity = 0f;
-	public float VerticalVelocity { get => m_Gravity; }
+	float m_VerticalVelocity = 0f;
+	public float VerticalVelocity { get => m_VerticalVelocity; }
 	Vector3 m_OutsideForce = Vector3.zero;
 	Vector3 m_CalculatedVelocityThisFrame = Vector3.zero;
 	float m_JumpDuration;
@@ -132,7 +132,7 @@ public class PlayerMovement : MonoBehaviour
 	{
 		m_IsAirborne = !Grounded;
 
-		m_CalculatedVelocityThisFrame = CalculateMovement() + Vector3.up * m_Gravity;
+		m_CalculatedVelocityThisFrame = CalculateMovement() + Vector3.up * m_VerticalVelocity;
 		Vector3 finalPosition = m_Rigidbody.position;
 
 		// keep the player corrected to the ground when approaching/walking down hills
@@ -149,7 +149,7 @@ public class PlayerMovement : MonoBehaviour
 		{
 			m_Rigidbody.MovePosition(finalPosition);
 			// Grounded, so leftover downward speed is dropped while upward speed is kept.
-			m_Gravity = Mathf.Clamp(m_Gravity, 0, float.MaxValue);
+			m_VerticalVelocity = Mathf.Clamp(m_VerticalVelocity, 0, float.MaxValue);
 		}
 	}
 
@@ -168,7 +168,7 @@ public class PlayerMovement : MonoBehaviour
 	/// </summary>
 	public void AddVerticalVelocity(float amount)
 	{
-		m_Gravity += amount;
+		m_VerticalVelocity += amount;
 	}
 
 	public void AddHorizontalVelocity(Vector2 amount)
@@ -217,7 +217,7 @@ public class PlayerMovement : MonoBehaviour
 			&& (Time.time - m_LastTimeGrounded < coyoteTime))
 		{
 			// for crouch jumping, use a higher jump
-			m_Gravity = jumpForce * (m_CrouchJumping ? crouchJumpMultiplier : 1);
+			m_VerticalVelocity = jumpForce * (m_CrouchJumping ? crouchJumpMultiplier : 1);
 			m_IsAirborne = true;
 			m_LastTimeGrounded = 0f;
 		}

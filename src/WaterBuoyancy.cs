@@ -15,13 +15,13 @@ public class WaterBuoyancy : MonoBehaviour
             return;
         }
 
-        var boatPos = other.transform.position;
+        var playerPos = other.transform.position;
         // Lift is 1 at y = 0 and falls to 0 at y = 0.5. Above that, the early return below applies
         // no force.
-        var velocityDamping = 1 - boatPos.y / 0.5f;
+        var lift = 1 - playerPos.y / 0.5f;
         var playerMovement = other.GetComponent<PlayerMovement>();
 
-        if (velocityDamping <= 0)
+        if (lift <= 0)
         {
             return;
         }
@@ -29,7 +29,7 @@ public class WaterBuoyancy : MonoBehaviour
         // Vertical velocity scaled by bounceDamp cuts the lift, e.g. lift 0.6, velocity 2, damp
         // 0.1 gives 0.4 times gravity times density.
         var bounceAmount =
-            (velocityDamping - playerMovement.VerticalVelocity * bounceDamp) * -Physics.gravity.y * density;
+            (lift - playerMovement.VerticalVelocity * bounceDamp) * -Physics.gravity.y * density;
 
         playerMovement.AddVerticalVelocity(bounceAmount * Time.deltaTime);
         // Being in the water re-enables jumping.

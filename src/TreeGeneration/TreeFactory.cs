@@ -15,7 +15,7 @@ namespace TreeGeneration {
     /// </summary>
     public GameObject GetGeneratedTree(System.Random rng) {
       var newTree = new GameObject("Tree");
-      var mesh = newTree.AddComponent<MeshFilter>();
+      var meshFilter = newTree.AddComponent<MeshFilter>();
       var renderer = newTree.AddComponent<MeshRenderer>();
       var collider = newTree.AddComponent<MeshCollider>();
 
@@ -29,18 +29,18 @@ namespace TreeGeneration {
 
       // Parts are grouped by submeshIndex; any index at or above maxSubmeshes is dropped.
       for (int i = 0; i < maxSubmeshes; i++) {
-        var mats = instances.Where(inst => inst.subMeshIndex == i).ToList();
-        for (int j = 0; j < mats.Count; j++) {
-          var inst = mats[j];
+        var group = instances.Where(inst => inst.subMeshIndex == i).ToList();
+        for (int j = 0; j < group.Count; j++) {
+          var inst = group[j];
           // Each group is merged into a single-submesh mesh first, so index 0 is required here.
           inst.subMeshIndex = 0;
-          mats[j] = inst;
+          group[j] = inst;
         }
 
-        var newMat = new Mesh();
-        newMat.CombineMeshes(mats.ToArray(), true, true);
+        var groupMesh = new Mesh();
+        groupMesh.CombineMeshes(group.ToArray(), true, true);
         var ci = new CombineInstance {
-          mesh = newMat
+          mesh = groupMesh
         };
         finalInstances.Add(ci);
       }
@@ -52,7 +52,7 @@ namespace TreeGeneration {
       newMesh.CombineMeshes(finalInstances.ToArray(), false, false);
       newMesh.name = "MergedMesh";
       newMesh.RecalculateBounds();
-      mesh.mesh = newMesh;
+      meshFilter.mesh = newMesh;
       renderer.materials = materials;
       collider.sharedMesh = newMesh;
 

@@ -5,10 +5,6 @@ using UnityEngine;
 namespace TreeGeneration {
   [CreateAssetMenu(menuName = "TreeComponent/Tree Stem")]
   public class TreeStem : TreeComponent {
-    /// <summary>
-    /// The triangle loop hardcodes the wrap at j == 8 and steps back by 8, which matches 9
-    /// segments.
-    /// </summary>
     private const int radiusSegments = 9;
     public float baseHeight;
     public float baseRadius;
@@ -42,7 +38,7 @@ namespace TreeGeneration {
 
       float angle = Mathf.PI * 2 / radiusSegments;
       // heightSegments must be at least 2; with 1 this divides by zero.
-      float circumferenceStep = baseHeight / (heightSegments - 1);
+      float heightStep = baseHeight / (heightSegments - 1);
 
       int currentVertexIndex = 0;
       for (int i = 0; i < heightSegments; i++) {
@@ -52,8 +48,8 @@ namespace TreeGeneration {
           // Half of baseRadius plus half the curve value, evaluated from 1 at the base to 0 at the
           // top; e.g. radius 1 and curve value 0.4 give 0.7.
           float baseThickness = baseRadius * 0.5f +
-                                Tweenie.Evaluate(1f - circumferenceStep * i / baseHeight, thicknessCurve) * 0.5f;
-          Vector3 vertex = new Vector3(cos * baseThickness, circumferenceStep * i, sin * baseThickness);
+                                Tweenie.Evaluate(1f - heightStep * i / baseHeight, thicknessCurve) * 0.5f;
+          Vector3 vertex = new Vector3(cos * baseThickness, heightStep * i, sin * baseThickness);
           vertices[currentVertexIndex] = vertex;
           // UVs reuse x and y of the vertex position, so texture coordinates follow world-space
           // size.
@@ -65,7 +61,8 @@ namespace TreeGeneration {
       mesh.vertices = vertices;
       mesh.uv = uvs;
 
-      // Two triangles per quad between rings: (heightSegments - 1) * 9 quads, each 6 indices.
+      // Two triangles per quad between rings: (heightSegments - 1) * radiusSegments quads, each 6
+      // indices.
       int[] triangles = new int[(heightSegments - 1) * radiusSegments * 2 * 3];
       int currentTriangleIndex = 0;
       for (int i = 0; i < heightSegments - 1; i++) {
@@ -73,12 +70,12 @@ namespace TreeGeneration {
           int triStart = i * radiusSegments + j;
 
           // loop around edge
-          if (j == 8) {
+          if (j == radiusSegments - 1) {
             triangles[currentTriangleIndex] = triStart;
             triangles[currentTriangleIndex + 1] = triStart + radiusSegments;
-            triangles[currentTriangleIndex + 2] = triStart - 8;
+            triangles[currentTriangleIndex + 2] = triStart - (radiusSegments - 1);
             currentTriangleIndex += 3;
-            triangles[currentTriangleIndex] = triStart - 8;
+            triangles[currentTriangleIndex] = triStart - (radiusSegments - 1);
             triangles[currentTriangleIndex + 1] = triStart + radiusSegments;
             triangles[currentTriangleIndex + 2] = triStart + 1;
           }

@@ -58,15 +58,15 @@ namespace ShutterStroll.Management
 
 
             // Spawns half a unit above sea level, with z measured from the island centre.
-            Vector3 vector = island.GetTranslationMatrix() * new Vector3(0, island.GetNormalizedSealevel() + 0.5f, islandGen.spawnPos.y - island.worldDimensions.z / 2f);
+            Vector3 spawnPosition = island.GetTranslationMatrix() * new Vector3(0, island.GetNormalizedSealevel() + 0.5f, islandGen.spawnPos.y - island.worldDimensions.z / 2f);
 
             //Player Spawn
-            spawnPoint.transform.position = vector;
+            spawnPoint.transform.position = spawnPosition;
             spawnPoint.transform.localRotation = Quaternion.Euler(0, 72, 0);
             spawnPoint.SetActive(true);
 
             //Change pos
-            player.transform.position = vector + Vector3.up * heightAboveSpawnpoint;
+            player.transform.position = spawnPosition + Vector3.up * heightAboveSpawnpoint;
             player.transform.localRotation = spawnPoint.transform.localRotation;
 
 

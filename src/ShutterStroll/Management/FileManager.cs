@@ -86,8 +86,8 @@ namespace ShutterStroll.Management
                     return;
                 }
                 await Task.Delay(100);
-                var x = status?.SetLocation(Game.Instance.GameState.Seed.GetSeedString());
-                Debug.Log($"STEAMWORKS: Setting screenshot location worked: {x}");
+                var locationSet = status?.SetLocation(Game.Instance.GameState.Seed.GetSeedString());
+                Debug.Log($"STEAMWORKS: Setting screenshot location worked: {locationSet}");
             }
             catch (Exception e)
             {

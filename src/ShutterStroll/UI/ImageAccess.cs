@@ -16,7 +16,7 @@ namespace ShutterStroll.UI
         const string showBrowserWarningKey = "showBrowserWarning";
 
 
-        const string onlineURL = "https://twitter.com/search?q=%23ShutterStroll&f=live";
+        const string twitterURL = "https://twitter.com/search?q=%23ShutterStroll&f=live";
         const string discordURL = "https://discord.link/ShutterStroll";
         const string steamURL = "https://store.steampowered.com/app/1513480/Shutter_Stroll/";
         const string itchURL = "https://games.example/shutterstroll";
@@ -24,7 +24,7 @@ namespace ShutterStroll.UI
 
         public void OpenTwitter()
         {
-            OpenWithWarning(onlineURL);
+            OpenWithWarning(twitterURL);
 
         }
 
