@@ -14,12 +14,12 @@ public class DevCommands : MonoBehaviour
     {
         // These commands are only constructed, not stored here, so any registration with the
         // console has to happen inside the SimpleConsoleCommand constructor.
-        SimpleConsoleCommand lospecCommand = new SimpleConsoleCommand(
+        new SimpleConsoleCommand(
             "lospec",
             "Toggle off postprocessing.",
             null, LospecCommand
             );
-        SimpleConsoleCommand dataCommand = new SimpleConsoleCommand(
+        new SimpleConsoleCommand(
             "data",
             "Open the game data.",
             null, OpenData

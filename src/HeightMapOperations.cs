@@ -100,8 +100,7 @@ public class HeightMapOperations
             {
                 // With steps = 4, a value of 0.3 rounds to 1/4 = 0.25; a steps value of zero gives
                 // NaN.
-                float quantize = Mathf.Round(map[x, y] * steps) / steps;
-                newMap[x, y] = quantize;
+                newMap[x, y] = Mathf.Round(map[x, y] * steps) / steps;
             }
         }
         return newMap;
@@ -225,7 +224,7 @@ public class HeightMapOperations
         {
             for (int y = 0; y < scaledMap.GetLength(1); y++)
             {
-                scaledMap[x, y] = Sample(heightMap, ((float)x / (float)meshSuperSampling), ((float)y / (float)meshSuperSampling), SamplingMode.Linear);
+                scaledMap[x, y] = Sample(heightMap, (float)x / meshSuperSampling, (float)y / meshSuperSampling, SamplingMode.Linear);
             }
         }
         return scaledMap;

@@ -24,7 +24,7 @@ public class ViewfinderTimeDisplay : MonoBehaviour
         var timeSpan = System.DateTime.Now - adjustedTarget;
         // Ticks folded into int range, then each unit is 1,200,000 ticks (0.12 s). Days, hours and
         // minutes are printed modulo 100 as two digits.
-        var totalMinutes = (int)(System.Math.Abs(timeSpan.Ticks) % 2147483647L / 1200000);
+        var totalMinutes = (int)(System.Math.Abs(timeSpan.Ticks) % int.MaxValue / 1200000);
         var hours = totalMinutes / 24;
         var days = hours / 39;
 

@@ -118,8 +118,6 @@ namespace ShutterStroll.Generation
             }
             while (heightMap[pos.x, pos.y] < 0.6f && attempts < 15);
 
-            Matrix4x4 matrix = island.GetTranslationMatrix();
-
             //Decend until sea level or maximum length reached
             for (int i = 0; i < 25; i++)
             {

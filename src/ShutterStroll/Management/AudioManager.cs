@@ -53,8 +53,7 @@ namespace ShutterStroll.Management
         /// Inverse of LinearToLog. For example, -20 dB gives 0.1.
         /// </summary>
         private static float LogToLinear(float i) {
-            float v = i / 20f;
-            return Mathf.Pow(10, v);
+            return Mathf.Pow(10, i / 20f);
         }
     }
 }

@@ -31,7 +31,6 @@ namespace ShutterStroll.Management
             var images = Directory.GetFiles(FileManager.GetPhotoFolderPath());
             foreach (var imgPath in images)
             {
-                string fullPath = Path.Combine(FileManager.GetPhotoFolderPath(), imgPath);
                 Photo photo = new Photo(imgPath);
                 // When several files share a seed, only the first listed is kept.
                 if (!m_Photos.ContainsKey(photo.GetSeed()))
