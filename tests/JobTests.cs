@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The jobs J1-J15 of the plan, each from the host's start and driven by the lines a person types;
+/// What the game does, each from the host's start and driven by the lines a person types;
 /// the checks read what the player sees (the screen, logs, presence, links) or finds in the data folder.
 /// </summary>
 public class JobTests
@@ -40,7 +40,7 @@ public class JobTests
     string DataFile(string name) => File.ReadAllText(Path.Combine(dir, "data", name + ".spkl"));
 
     [Fact]
-    public void J01_BootShowsTheMainMenuWithServicesReady()
+    public void BootShowsTheMainMenuWithServicesReady()
     {
         string boot = Boot();
         string screen = Run("screen");
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_PlayLoadsARandomIslandWithThePlayerAtTheSpawn()
+    public void PlayLoadsARandomIslandWithThePlayerAtTheSpawn()
     {
         Boot();
         string shown = Run("click Play", "wait 2", "screen");
@@ -72,10 +72,10 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_NamedSeededAndDailyIslands()
+    public void NamedSeededAndDailyIslands()
     {
         Boot();
-        // From the menu; J4 visits a seed from an island.
+        // From the menu; the island test visits a seed from an island.
         string seeded = Run("console seed 445", "wait 2", "screen");
         Assert.Contains("Visiting island 445", seeded);
         Assert.Contains("scene: 3D Island", seeded);
@@ -93,7 +93,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_TheSeedBuildsTheIslandAndTheSameSeedBuildsItAgain()
+    public void TheSeedBuildsTheIslandAndTheSameSeedBuildsItAgain()
     {
         Boot();
         Run("click Play", "wait 2", "console seed 13", "wait 2");
@@ -117,7 +117,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_WalkingJumpingAndLanding()
+    public void WalkingJumpingAndLanding()
     {
         Boot();
         Vector3 start = Player(Run("click Play", "wait 2", "console seed 7", "wait 2", "screen"));
@@ -134,7 +134,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_PhotoCameraTakesAPhotoNamedByTheCoordinates()
+    public void PhotoCameraTakesAPhotoNamedByTheCoordinates()
     {
         Boot();
         string place = Coordinates(Run("click Play", "wait 2", "screen"));
@@ -153,7 +153,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_LeavingNeedsAPhotoThenTheBoatOrTheMenu()
+    public void LeavingNeedsAPhotoThenTheBoatOrTheMenu()
     {
         // Daily: the boat behind the spawn turns a player without a photo back, and with one goes home.
         Boot();
@@ -177,7 +177,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_PauseMenuShowsTheLastPhotoControlsAndExits()
+    public void PauseMenuShowsTheLastPhotoControlsAndExits()
     {
         Boot();
         string paused = Run("click Play", "wait 2", "press Camera", "press TakePhoto", "press Close", "wait 1.5", "press Pause", "wait 0.3", "screen");
@@ -192,7 +192,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_OptionsShowApplyAndCancel()
+    public void OptionsShowApplyAndCancel()
     {
         Boot();
         string shown = Run("click Play", "wait 2", "press Pause", "click Options", "wait 0.3", "screen");
@@ -216,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_FavouritesAreListedVisitedAndForgotten()
+    public void FavouritesAreListedVisitedAndForgotten()
     {
         Boot();
         string island = Run("click Play", "wait 2", "screen");
@@ -234,7 +234,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_LinksWarnOnceTheFolderOpensAndQuitAsksFirst()
+    public void LinksWarnOnceTheFolderOpensAndQuitAsksFirst()
     {
         Boot();
         string warned = Run("click Discord", "screen");
@@ -255,7 +255,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_DevConsoleAnswers()
+    public void DevConsoleAnswers()
     {
         Boot();
         string Console(string line) => Run("console " + line).Trim();
@@ -273,7 +273,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_VersionLabelAsksItchAndOpensThePage()
+    public void VersionLabelAsksItchAndOpensThePage()
     {
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
@@ -301,7 +301,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_SettingsAndMemoriesOutliveAQuit()
+    public void SettingsAndMemoriesOutliveAQuit()
     {
         Boot();
         string island = Run("click Play", "wait 2", "screen");
@@ -319,12 +319,12 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_AuthenticityCheckReadsThePhotoOfCircleIsle()
+    public void AuthenticityCheckReadsThePhotoOfCircleIsle()
     {
         Boot();
         string log = Run("click Play", "wait 2", "console seed 31415926", "wait 2", "press Camera", "press TakePhoto", "press Close", "wait 1.5", "press Authenticate");
         Assert.True(File.Exists(Path.Combine(dir, "Photos", "31°41'N 59°26'E.png")));
-        // Mono's libgdiplus saves no text chunks, so here the signature reads back as missing (PLAN.md, known limits).
+        // Mono's libgdiplus saves no text chunks, so here the signature reads back as missing.
         Assert.Matches(@"Image is authentic: (True and it's seed is 31415926|False and it's seed is -1)", log);
     }
 }
